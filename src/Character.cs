@@ -82,13 +82,13 @@ public class Character : MonoBehaviour
 
     void OnEnable()
     {
-        // Only in the menu scene: a larger saved last time replaces the saved high score, though
-        // textScr keeps the smaller one.
+        // Only in the menu scene: a smaller saved last time, or the first one, replaces the saved
+        // high score, the fastest round, as textScr keeps it.
         if (SceneManager.GetActiveScene().buildIndex == 0)
         {
             lastScore = PlayerPrefs.GetFloat("lastScore");
             highScore = PlayerPrefs.GetFloat("highScore");
-            if (lastScore > highScore)
+            if (lastScore < highScore || highScore == 0)
             {
                 PlayerPrefs.SetFloat("highScore", lastScore);
                 highScore = lastScore;
