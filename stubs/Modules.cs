@@ -18,6 +18,6 @@ namespace UnityEngine.UI
 {
     public class Text : Component
     {
-        public string text;
+        public string text = "";
     }
 }
