@@ -57,14 +57,13 @@ public static class PlayerPrefs
 
 public class Object
 {
-    public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
+    public static void Instantiate(GameObject original, Vector3 position, Quaternion rotation)
     {
         var clone = (GameObject)original.MemberwiseClone();
         clone.components = original.components.Select(component => (Component)component.MemberwiseClone()).ToList();
         clone.components.ForEach(component => component.gameObject = clone);
         clone.transform.position = position;
         Engine.Add(clone);
-        return clone;
     }
 
     public static void Destroy(GameObject obj)
