@@ -20,8 +20,8 @@ public struct Vector2
 
 public struct Vector3
 {
-    public float x, y, z;
-    public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+    public float x, y;
+    public Vector3(float x, float y, float z) { this.x = x; this.y = y; }
 }
 
 public struct Quaternion { }
