@@ -11,7 +11,7 @@ public class ChickenAI : MonoBehaviour
     private Vector2 vec; // Refrence to normal vector towards target (hay)
     private bool hearsBark; // True if chicken has heard a bark and is running away from the player
     private Vector2 escapeRoute; // Normal vector away from the players location by a random factor
-    private float timeWhenLastBark; // The time that the chicken last heard a bark
+    private float timeWhenLastBark = float.NegativeInfinity; // The time that the chicken last heard a bark
     private float timer;
     [SerializeField]
     //The bone object that is created when a chicken dies

@@ -18,8 +18,9 @@ public class flame : MonoBehaviour
     }
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        // Any collider entering the trigger is assumed to carry ChickenAI.
+        // Only a collider that carries ChickenAI burns.
         ChickenAI temp = collision.GetComponent<ChickenAI>();
+        if (temp == null) return;
         temp.Die();
         // Only the first chicken to burn at this flame spawns four more chickens at fixed
         // positions; later deaths spawn nothing.

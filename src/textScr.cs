@@ -16,9 +16,9 @@ public class textScr : MonoBehaviour
     {
         high = PlayerPrefs.GetFloat("highScore");
         last = PlayerPrefs.GetFloat("lastScore");
-        // Here a smaller last time wins, so the stored high score is the fastest round; an unsaved
-        // key reads as zero.
-        if(last < high)
+        // Here a smaller last time, or the first one (an unsaved key reads as zero), wins, so the
+        // stored high score is the fastest round.
+        if(last < high || high == 0)
         {
             high = last;
             PlayerPrefs.SetFloat("highScore", last);

@@ -124,6 +124,9 @@ public class GameTests
     [Fact]
     public void TextShowsTheFasterRoundAsHighScoreAndTheLastTime()
     {
+        PlayerPrefs.SetFloat("lastScore", 99);
+        Engine.Add(GameObject.Find("text")); // enabled with no high score saved
+        Assert.Equal(99, PlayerPrefs.GetFloat("highScore"));
         PlayRound(0);
         float fast = PlayerPrefs.GetFloat("lastScore");
         PlayRound(300);
@@ -133,13 +136,10 @@ public class GameTests
     }
 
     [Fact]
-    public void BarkMissesChickensOutOfRangeOrCoolingDown()
+    public void BarkMissesChickensOutOfRange()
     {
-        Play(1, 0, 0, 81);
-        Play(0, 0, 1, 1); // a new chicken is in its cool-down
+        EnterIndoors();
         var chicken = Find("chicken");
-        Assert.Equal(0.05f, Distance(new Vector2(-4, 0), chicken.position), 3);
-        Play(0, 0, 0, 200);
         Vector2 atHay = chicken.position;
         Find("dog").position = new Vector2(0, -1);
         Play(0, 0, 1, 10);
