@@ -18,11 +18,9 @@ public class Character : MonoBehaviour
     void Start()
     {
 
-        Transform childTransform = transform.Find("bark");
-
         rb = GetComponent<Rigidbody2D>();
         anim = GetComponent<Animator>();
-        barkCol = childTransform.GetComponent<CircleCollider2D>();
+        barkCol = transform.Find("bark").GetComponent<CircleCollider2D>();
     }
 
     void Update()
