@@ -19,9 +19,9 @@ public class flame : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D collision)
     {
         // Only a collider that carries ChickenAI burns.
-        ChickenAI temp = collision.GetComponent<ChickenAI>();
-        if (temp == null) return;
-        temp.Die();
+        ChickenAI chicken = collision.GetComponent<ChickenAI>();
+        if (chicken == null) return;
+        chicken.Die();
         // Only the first chicken to burn at this flame spawns four more chickens at fixed
         // positions; later deaths spawn nothing.
         if (firstChicken)
