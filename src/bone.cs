@@ -20,11 +20,11 @@ public class bone : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        Character cr = collision.GetComponent<Character>();
+        Character character = collision.GetComponent<Character>();
         if(collision.tag == "Player")
         {
             Destroy(gameObject);
-            cr.bones=cr.bones+1;
+            character.bones=character.bones+1;
         }
         
     }
